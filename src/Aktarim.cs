@@ -26,7 +26,7 @@ namespace MikroExcelAktarim
         /// </summary>
         private String connectionStringOku()
         {
-            string cString= "server=203.0.113.10;uid=YOUR_USER;pwd=YOUR_PASSWORD;database=MikroDB_V16_ORNEK;TrustServerCertificate=True;";
+            string cString= System.Configuration.ConfigurationManager.ConnectionStrings["MikroDB"].ConnectionString;
 
             return cString;
         }

@@ -148,6 +148,7 @@ namespace MikroExcelAktarim
             this.ClientSize = new System.Drawing.Size(1174, 601);
             this.Controls.Add(this.groupBox2);
             this.Controls.Add(this.groupBox1);
+            this.Font = new System.Drawing.Font("Segoe UI", 9F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point);
             this.Name = "Form1";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Excelden aktarım..... 08.09.2024";
