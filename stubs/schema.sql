@@ -364,7 +364,9 @@ CREATE TABLE SIPARISLER (
     sip_mas3 smallint,
     sip_mas4 smallint,
     sip_aciklama2 varchar,
-    sip_Exp_Imp_Kodu varchar,
+    -- Quoted to keep its case: SiparisKaydet names it only in a DataTable, whose lookup that
+    -- ignores case does not match I with i under the Turkish culture.
+    "sip_Exp_Imp_Kodu" varchar,
     sip_kar_orani float8,
     sip_durumu smallint,
     sip_stal_uid uuid,

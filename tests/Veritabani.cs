@@ -1,0 +1,48 @@
+using System.Configuration;
+using System.Data;
+using Microsoft.Data.SqlClient;
+using Xunit;
+
+// The tests share the program's database, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace MikroExcelAktarim.Tests
+{
+    /// <summary>Reads and empties the program's database through the connection string it uses.</summary>
+    static class Veritabani
+    {
+        static string Baglanti => ConfigurationManager.ConnectionStrings["MikroDB"].ConnectionString;
+
+        public static DataTable Tablo(string sorgu)
+        {
+            using (var con = new SqlConnection(Baglanti))
+            {
+                var ds = new DataSet();
+                new SqlDataAdapter(sorgu, con).Fill(ds, "T");
+                return ds.Tables["T"];
+            }
+        }
+
+        public static DataRow TekSatir(string sorgu)
+        {
+            DataTable tablo = Tablo(sorgu);
+            Assert.Equal(1, tablo.Rows.Count);
+            return tablo.Rows[0];
+        }
+
+        public static void Calistir(string sql)
+        {
+            using (var con = new SqlConnection(Baglanti))
+            {
+                con.Open();
+                new SqlCommand(sql, con).ExecuteNonQuery();
+            }
+        }
+
+        public static void Bosalt()
+        {
+            foreach (string tablo in new[] { "STOKLAR", "BARKOD_TANIMLARI", "STOK_SATIS_FIYAT_LISTELERI", "SIPARISLER" })
+                Calistir("DELETE FROM " + tablo);
+        }
+    }
+}
