@@ -55,7 +55,6 @@ namespace MikroExcelAktarim
                 DataSet ds = new DataSet();
                 da.Fill(ds);
                 var dt = ds.Tables[0];
-                da.Fill(dt);
                 dataGridView1.DataSource = dt;
                 dataGridView1.ReadOnly = true;//ReadOnly modunda başla.
                 dataGridView1.Columns[0].Width = 400;

@@ -1,0 +1,81 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace MikroExcelAktarim.Tests
+{
+    public class Form1Test : IDisposable
+    {
+        readonly Form1 form = new Form1();
+
+        public Form1Test()
+        {
+            ApplicationConfiguration.Initialize();
+            form.Show();
+        }
+
+        public void Dispose() => form.Dispose();
+
+        T Alan<T>(string ad) => (T)typeof(Form1).GetField(ad, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+
+        DataGridView Tablo => Alan<DataGridView>("dataGridView1");
+
+        bool AktarAcik => Alan<Button>("btnAktarimBaslat").Enabled;
+
+        /// <summary>Does what Seç does once a file is picked; a message box it shows is answered.</summary>
+        void Sec(string dosya)
+        {
+            Alan<TextBox>("txtDosyaAdi").Text = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "veri", dosya);
+            using (var yanitla = new Timer { Interval = 200 })
+            {
+                yanitla.Tick += (s, e) =>
+                {
+                    foreach (Form acik in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
+                        acik.Close();
+                };
+                yanitla.Start();
+                typeof(Form1).GetMethod("ExcelDoldur", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, null);
+            }
+        }
+
+        int Satirlar => Tablo.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow);
+
+        [Fact]
+        public void SayfaTabloyaBirKezYuklenirAktarAcilir()
+        {
+            Sec("siparis.xlsx");
+
+            Assert.Equal(4, Satirlar);
+            Assert.Equal("IrsKod", Tablo.Columns[0].Name);
+            Assert.Equal("IlkTaksitliFiyat", Tablo.Columns[17].Name);
+            Assert.Equal("M-100", Tablo.Rows[1].Cells["UrunKod"].Value);
+            Assert.Equal(new DateTime(2024, 3, 5), Tablo.Rows[1].Cells["Tarih"].Value);
+            Assert.Equal(2.0, Tablo.Rows[1].Cells["Miktar"].Value);
+            Assert.True(AktarAcik);
+        }
+
+        [Fact]
+        public void IkinciDosyaIlkininSatirlarininYerineGecer()
+        {
+            Sec("siparis.xlsx");
+            Sec("ikinci.xls");
+
+            Assert.Equal(1, Satirlar);
+            Assert.Equal("M-200", Tablo.Rows[0].Cells["UrunKod"].Value);
+            Assert.True(AktarAcik);
+        }
+
+        [Fact]
+        public void Sayfa1OlmayanDosyaAktariKapatir()
+        {
+            Sec("siparis.xlsx");
+            Sec("sayfasiz.xlsx");
+
+            Assert.False(AktarAcik);
+        }
+    }
+}
