@@ -166,7 +166,7 @@ namespace MikroExcelAktarim
                             // IrsKod must parse as an integer and the date with the current
                             // culture; otherwise this throws and the remaining rows are not
                             // processed.
-                            aktarim.SiparisKaydet(so_Tipi.ToString(), int.Parse(orderId.ToString()), "S01", DateTime.Parse(so_Tarih.ToString()), modelNo.ToString(), double.Parse(satilanAdet.ToString()), 0, int.Parse(so_DepoNo.ToString()), "", 1, 0);
+                            aktarim.SiparisKaydet(so_Tipi.ToString(), int.Parse(orderId.ToString()), "S01", DateTime.Parse(so_Tarih.ToString()), modelNo.ToString(), double.Parse(satilanAdet.ToString()), 0, int.Parse(so_DepoNo.ToString()), "", 0, 0);
                         }
                         else
                         {

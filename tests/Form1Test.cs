@@ -77,5 +77,27 @@ namespace MikroExcelAktarim.Tests
 
             Assert.False(AktarAcik);
         }
+
+        [Fact]
+        public void AktarStokKartiBarkodFiyatVeSiparisSatirlariniYazar()
+        {
+            Veritabani.Bosalt();
+            var aktarim = new Aktarim();
+            aktarim.StokKartiAc("M-200", "Pantolon", "ADET", 0, "86900031", 3, 3);
+            aktarim.FiyatKaydet("M-200", "1", "0", 1);
+            aktarim.FiyatKaydet("M-200", "2", "0", 2);
+            Sec("siparis.xlsx");
+
+            Alan<Button>("btnAktarimBaslat").PerformClick();
+
+            Assert.Equal("M-100 Gömlek\nM-200 Pantolon", Veritabani.Metin("SELECT sto_kod, sto_isim FROM STOKLAR ORDER BY sto_kod"));
+            Assert.Equal("86900031 M-200\n8690000000017 M-100\n8690000000024 M-100",
+                Veritabani.Metin("SELECT bar_kodu, bar_stokkodu FROM BARKOD_TANIMLARI ORDER BY bar_stokkodu DESC, bar_kodu"));
+            Assert.Equal("M-100 1 12.5\nM-100 2 14\nM-200 1 20\nM-200 2 22.75",
+                Veritabani.Metin("SELECT sfiyat_stokkod, sfiyat_listesirano, sfiyat_fiyati FROM STOK_SATIS_FIYAT_LISTELERI ORDER BY 1, 2"));
+            Assert.Equal("100 M-100 5 4 03/05/2024 00:00:00\n101 M-200 1 1 03/06/2024 00:00:00",
+                Veritabani.Metin("SELECT sip_evrakno_sira, sip_stok_kod, sip_miktar, sip_depono, sip_tarih FROM SIPARISLER ORDER BY 1"));
+            Assert.Equal("Sipariş Aktarımı tamamlanmıştır.", Alan<Label>("lblMesaj").Text);
+        }
     }
 }

@@ -1,4 +1,7 @@
+using System;
 using System.Configuration;
+using System.Globalization;
+using System.Linq;
 using System.Data;
 using Microsoft.Data.SqlClient;
 using Xunit;
@@ -29,6 +32,11 @@ namespace MikroExcelAktarim.Tests
             Assert.Equal(1, tablo.Rows.Count);
             return tablo.Rows[0];
         }
+
+        /// <summary>The rows, a line each, their values in the invariant culture.</summary>
+        public static string Metin(string sorgu) =>
+            string.Join("\n", Tablo(sorgu).Rows.Cast<DataRow>().Select(r =>
+                string.Join(" ", r.ItemArray.Select(v => Convert.ToString(v, CultureInfo.InvariantCulture)))));
 
         public static void Calistir(string sql)
         {
