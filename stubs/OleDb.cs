@@ -20,6 +20,7 @@ namespace System.Data.OleDb
             DataSource = builder["Data Source"].ToString();
         }
 
+        /// <summary>Throws, as the provider does, when the workbook cannot be read.</summary>
         public void Open()
         {
             File.OpenRead(DataSource).Dispose();

@@ -1,5 +1,4 @@
 using System;
-using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -42,14 +41,12 @@ namespace MikroExcelAktarim.Tests
             }
         }
 
-        int Satirlar => Tablo.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow);
-
         [Fact]
         public void SayfaTabloyaBirKezYuklenirAktarAcilir()
         {
             Sec("siparis.xlsx");
 
-            Assert.Equal(4, Satirlar);
+            Assert.Equal(4, Tablo.Rows.Count);
             Assert.Equal("IrsKod", Tablo.Columns[0].Name);
             Assert.Equal("IlkTaksitliFiyat", Tablo.Columns[17].Name);
             Assert.Equal("M-100", Tablo.Rows[1].Cells["UrunKod"].Value);
@@ -64,7 +61,7 @@ namespace MikroExcelAktarim.Tests
             Sec("siparis.xlsx");
             Sec("ikinci.xls");
 
-            Assert.Equal(1, Satirlar);
+            Assert.Equal(1, Tablo.Rows.Count);
             Assert.Equal("M-200", Tablo.Rows[0].Cells["UrunKod"].Value);
             Assert.True(AktarAcik);
         }
