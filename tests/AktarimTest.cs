@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Linq;
 using Xunit;
 
 namespace MikroExcelAktarim.Tests
@@ -38,8 +37,8 @@ namespace MikroExcelAktarim.Tests
             Assert.True(aktarim.barkodKaydet("86900001", "M1", "", "0"));
             Assert.True(aktarim.barkodKaydet("ABC-42", "M1", "", "0"));
 
-            DataTable barkodlar = Veritabani.Tablo("SELECT bar_kodu, bar_barkodtipi FROM BARKOD_TANIMLARI ORDER BY bar_kodu");
-            Assert.Equal(new[] { "0", "1", "5" }, new[] { 0, 1, 2 }.Select(i => barkodlar.Rows[i]["bar_barkodtipi"].ToString()));
+            Assert.Equal("8690000000001 0\n86900001 1\nABC-42 5",
+                Veritabani.Metin("SELECT bar_kodu, bar_barkodtipi FROM BARKOD_TANIMLARI ORDER BY bar_kodu"));
         }
 
         [Fact]

@@ -38,14 +38,8 @@ namespace MikroExcelAktarim.Tests
             string.Join("\n", Tablo(sorgu).Rows.Cast<DataRow>().Select(r =>
                 string.Join(" ", r.ItemArray.Select(v => Convert.ToString(v, CultureInfo.InvariantCulture)))));
 
-        public static void Calistir(string sql)
-        {
-            using (var con = new SqlConnection(Baglanti))
-            {
-                con.Open();
-                new SqlCommand(sql, con).ExecuteNonQuery();
-            }
-        }
+        /// <summary>Runs the statement through the program's own SQLCalistir, which must succeed.</summary>
+        public static void Calistir(string sql) => Assert.True(new Aktarim().SQLCalistir(sql), sql);
 
         public static void Bosalt()
         {
