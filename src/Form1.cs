@@ -16,11 +16,10 @@ namespace MikroExcelAktarim
 
         private void btnDosyaSec_Click(object sender, EventArgs e)
         {
+            openFileDialog1.Filter = "Excel File|*.xls;*.xlsx;*.xlsm";
+            openFileDialog1.Multiselect = false;
             if (openFileDialog1.ShowDialog() == DialogResult.OK)
             {
-                openFileDialog1.Filter = "Excel File|*.xls;*.xlsx;*.xlsm";
-                openFileDialog1.Multiselect = false;
-
                 if (openFileDialog1.FileName != "")
                 {
                     txtDosyaAdi.Text = openFileDialog1.FileName;
@@ -45,7 +44,7 @@ namespace MikroExcelAktarim
                 else
                     connectionString = "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + txtDosyaAdi.Text + ";Extended Properties=\"Excel 12.0;HDR=Yes;IMEX=2\"";// survey for all formats xls,xlsx,xlsb.
 
-                var connection = new OleDbConnection(connectionString);
+                using var connection = new OleDbConnection(connectionString);
                 // The sheet must be named Sayfa1; any other name makes the query throw and leaves
                 // the transfer button disabled.
                 var comm = new OleDbCommand("SELECT * FROM [Sayfa1$]", connection);
