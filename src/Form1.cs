@@ -74,7 +74,17 @@ namespace MikroExcelAktarim
 
         private void btnAktarimBaslat_Click(object sender, EventArgs e)
         {
-            DataGriddenAktar();
+            // Both buttons stay disabled while the rows are written, so that a click let
+            // through by Application.DoEvents cannot start a second transfer or load a file.
+            btnAktarimBaslat.Enabled = btnDosyaSec.Enabled = false;
+            try
+            {
+                DataGriddenAktar();
+            }
+            finally
+            {
+                btnAktarimBaslat.Enabled = btnDosyaSec.Enabled = true;
+            }
         }
         private void DataGriddenAktar()
         {
@@ -83,9 +93,9 @@ namespace MikroExcelAktarim
             {
                 // Lets the status label repaint while the loop runs on the UI thread.
                 Application.DoEvents();
-                // The first grid row is never transferred; say counts every row, so only rows
-                // after it are processed.
-                if (say > 0)
+                // HDR=Yes has taken the sheet's header as the column names, so the first grid
+                // row is already data and every row is processed.
+                if (!row.IsNewRow)
                 {
                     string so_Tipi = "S";
                     object orderId = row.Cells["IrsKod"].Value;
@@ -117,7 +127,8 @@ namespace MikroExcelAktarim
                     object IlkPesinFiyat = row.Cells["IlkPesinFiyat"].Value;
                     object IlkTaksitliFiyat = row.Cells["IlkTaksitliFiyat"].Value;
 
-                    if (orderId != null)
+                    // An empty order code cell holds DBNull; such a row is skipped.
+                    if (orderId != null && orderId != DBNull.Value)
                     {
                         lblMesaj.Text = sonBarkodNo.ToString() + " " + modelNo + " " + barkodNo?.ToString() + " Aktarılıyor...";
                         if (

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -25,6 +26,8 @@ namespace MikroExcelAktarim.Tests
 
         bool AktarAcik => Alan<Button>("btnAktarimBaslat").Enabled;
 
+        bool SecAcik => Alan<Button>("btnDosyaSec").Enabled;
+
         /// <summary>Does what Seç does once a file is picked; a message box it shows is answered.</summary>
         void Sec(string dosya)
         {
@@ -46,7 +49,7 @@ namespace MikroExcelAktarim.Tests
         {
             Sec("siparis.xlsx");
 
-            Assert.Equal(4, Tablo.Rows.Count);
+            Assert.Equal(5, Tablo.Rows.Count);
             Assert.Equal("IrsKod", Tablo.Columns[0].Name);
             Assert.Equal("IlkTaksitliFiyat", Tablo.Columns[17].Name);
             Assert.Equal("M-100", Tablo.Rows[1].Cells["UrunKod"].Value);
@@ -84,17 +87,24 @@ namespace MikroExcelAktarim.Tests
             aktarim.FiyatKaydet("M-200", "1", "0", 1);
             aktarim.FiyatKaydet("M-200", "2", "0", 2);
             Sec("siparis.xlsx");
+            Label mesaj = Alan<Label>("lblMesaj");
+            var satirdaButonlarAcik = new List<bool>();
+            mesaj.TextChanged += (s, e) => { if (mesaj.Text.EndsWith("Aktarılıyor...")) satirdaButonlarAcik.Add(AktarAcik || SecAcik); };
 
             Alan<Button>("btnAktarimBaslat").PerformClick();
 
-            Assert.Equal("M-100 Gömlek\nM-200 Pantolon", Veritabani.Metin("SELECT sto_kod, sto_isim FROM STOKLAR ORDER BY sto_kod"));
-            Assert.Equal("86900031 M-200\n8690000000017 M-100\n8690000000024 M-100",
+            // The first data row is written, the row with no order code is skipped, and
+            // neither button can be clicked while a row is written.
+            Assert.Equal(new[] { false, false, false, false }, satirdaButonlarAcik);
+            Assert.True(AktarAcik && SecAcik);
+            Assert.Equal("M-050 Ceket\nM-100 Gömlek\nM-200 Pantolon", Veritabani.Metin("SELECT sto_kod, sto_isim FROM STOKLAR ORDER BY sto_kod"));
+            Assert.Equal("86900031 M-200\n8690000000017 M-100\n8690000000024 M-100\n8690000000000 M-050",
                 Veritabani.Metin("SELECT bar_kodu, bar_stokkodu FROM BARKOD_TANIMLARI ORDER BY bar_stokkodu DESC, bar_kodu"));
-            Assert.Equal("M-100 1 12.5\nM-100 2 14\nM-200 1 20\nM-200 2 22.75",
+            Assert.Equal("M-050 1 1\nM-050 2 1\nM-100 1 12.5\nM-100 2 14\nM-200 1 20\nM-200 2 22.75",
                 Veritabani.Metin("SELECT sfiyat_stokkod, sfiyat_listesirano, sfiyat_fiyati FROM STOK_SATIS_FIYAT_LISTELERI ORDER BY 1, 2"));
-            Assert.Equal("100 M-100 5 4 03/05/2024 00:00:00\n101 M-200 1 1 03/06/2024 00:00:00",
+            Assert.Equal("99 M-050 9 1 03/04/2024 00:00:00\n100 M-100 5 4 03/05/2024 00:00:00\n101 M-200 1 1 03/06/2024 00:00:00",
                 Veritabani.Metin("SELECT sip_evrakno_sira, sip_stok_kod, sip_miktar, sip_depono, sip_tarih FROM SIPARISLER ORDER BY 1"));
-            Assert.Equal("Sipariş Aktarımı tamamlanmıştır.", Alan<Label>("lblMesaj").Text);
+            Assert.Equal("Sipariş Aktarımı tamamlanmıştır.", mesaj.Text);
         }
     }
 }
