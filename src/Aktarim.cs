@@ -1049,16 +1049,16 @@ UNION
                 try
                 {
                     con.Open();
-                    int BarkodTipi = 0;
-                    int Tip = 0;
+                    int baglantiTipi = 0;
+                    int barkodTipi = 0;
                     // The type is chosen by length alone: 13 characters give 0, 8 give 1, and any
                     // other length gives 5.
                     if (barkod.Length == 13)
-                        Tip = 0;
+                        barkodTipi = 0;
                     else if (barkod.Length == 8)
-                        Tip = 1;
+                        barkodTipi = 1;
                     else
-                        Tip = 5;
+                        barkodTipi = 5;
                     SqlCommand cmd = new SqlCommand(sorgu, con);
                     cmd.CommandTimeout = 7200;
                     cmd.Parameters.AddWithValue("@bar_DBCno", 0);
@@ -1084,13 +1084,13 @@ UNION
                     cmd.Parameters.AddWithValue("@bar_partikodu", partiKodu);
                     cmd.Parameters.AddWithValue("@bar_lotno", lotNo);
                     cmd.Parameters.AddWithValue("@bar_serino_veya_bagkodu", "");
-                    cmd.Parameters.AddWithValue("@bar_barkodtipi", Tip);
+                    cmd.Parameters.AddWithValue("@bar_barkodtipi", barkodTipi);
                     cmd.Parameters.AddWithValue("@bar_icerigi", 0);
                     cmd.Parameters.AddWithValue("@bar_birimpntr", 1);
                     cmd.Parameters.AddWithValue("@bar_master", false);
                     cmd.Parameters.AddWithValue("@bar_bedenpntr", 0);
                     cmd.Parameters.AddWithValue("@bar_renkpntr", 0);
-                    cmd.Parameters.AddWithValue("@bar_baglantitipi", BarkodTipi);
+                    cmd.Parameters.AddWithValue("@bar_baglantitipi", baglantiTipi);
                     cmd.Parameters.AddWithValue("@bar_har_uid", "00000000-0000-0000-0000-000000000000");
                     cmd.Parameters.AddWithValue("@bar_asortitanimkodu", "");
                     cmd.ExecuteNonQuery();

@@ -117,7 +117,7 @@ namespace MikroExcelAktarim
                     object anaKategoriAdi = row.Cells["UstGrup"].Value;
                     object markAdi = row.Cells["Marka"].Value;
                     object barkodNo = row.Cells["Barkod"].Value;
-                    object kirilimNoact = row.Cells["Renk"].Value;
+                    object kirilimNo = row.Cells["Renk"].Value;
                     object kirilimAci = row.Cells["Tanim"].Value;
                     object bedenNo = row.Cells["Beden"].Value;
                     object satilanAdet = row.Cells["Miktar"].Value;
