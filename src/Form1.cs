@@ -34,7 +34,6 @@ namespace MikroExcelAktarim
             try
             {
                 dataGridView1.Rows.Clear();
-                string sheets = "Sheet1";
                 string connectionString = string.Empty;
                 // Jet reads only .xls and only on 32-bit Windows; every other case, including .xls
                 // on 64-bit, uses ACE. HDR=Yes turns the sheet's first row into the column names
@@ -60,14 +59,13 @@ namespace MikroExcelAktarim
                 dataGridView1.ClearSelection();
 
                 connection.Close();
-                connection.Dispose();
 
                 // The transfer button is enabled only after a sheet has loaded without error.
                 btnAktarimBaslat.Enabled = true;
             }
             catch (Exception er)
             {
-                MessageBox.Show(er.Message.ToString());
+                MessageBox.Show(er.Message);
                 btnAktarimBaslat.Enabled = false;
             }
         }
@@ -88,7 +86,6 @@ namespace MikroExcelAktarim
         }
         private void DataGriddenAktar()
         {
-            int say = 0;
             foreach (DataGridViewRow row in dataGridView1.Rows)
             {
                 // Lets the status label repaint while the loop runs on the UI thread.
@@ -132,42 +129,42 @@ namespace MikroExcelAktarim
                     {
                         lblMesaj.Text = sonBarkodNo.ToString() + " " + modelNo + " " + barkodNo?.ToString() + " Aktarılıyor...";
                         if (
-                            !aktarim.StokKartiVarmi(modelNo.ToString())
+                            !aktarim.StokKartiVarmi(modelNo)
                             )
                         {
                             // Runs before the barcode and price steps, which refer to the stock by
                             // modelNo.
-                            aktarim.StokKartiAc(modelNo.ToString(), aciklama.ToString(), "ADET", 0, barkodNo.ToString(), 3, 3);
+                            aktarim.StokKartiAc(modelNo, aciklama.ToString(), "ADET", 0, barkodNo.ToString(), 3, 3);
                         }//Stok Kartı açtık
                          //Barkod Kartı açtık(Barkod 0, İsimBarkod 1..)
                         if (!aktarim.BarkodKartiVarmi(barkodNo.ToString()))
                         {
-                            aktarim.barkodKaydet(barkodNo.ToString(), modelNo.ToString(), "", "0");
+                            aktarim.barkodKaydet(barkodNo.ToString(), modelNo, "", "0");
                         }
                         //İlk Peşin Fiyat KAYIT BÖLÜMÜ....
-                        if (!aktarim.FiyatVarmi(modelNo.ToString(), "0", "1"))
+                        if (!aktarim.FiyatVarmi(modelNo, "0", "1"))
                         {
                             // A comma is read as the decimal point, so "12,50" becomes 12.5. An
                             // existing price is overwritten, so when several rows share a model
                             // the last row's price stays.
-                            aktarim.FiyatKaydet(modelNo.ToString(), "1", "0", double.Parse(IlkPesinFiyat.ToString().Replace(",", "."), CultureInfo.InvariantCulture));
+                            aktarim.FiyatKaydet(modelNo, "1", "0", double.Parse(IlkPesinFiyat.ToString().Replace(",", "."), CultureInfo.InvariantCulture));
                         }
                         else
                         {
-                            aktarim.FiyatGuncelle(modelNo.ToString(), "1", double.Parse(IlkPesinFiyat.ToString().Replace(",", "."), CultureInfo.InvariantCulture));
+                            aktarim.FiyatGuncelle(modelNo, "1", double.Parse(IlkPesinFiyat.ToString().Replace(",", "."), CultureInfo.InvariantCulture));
                         }
                         //TaksitliFiyat KAYIT BÖLÜMÜ....,IIk Taksitli
-                        if (!aktarim.FiyatVarmi(modelNo.ToString(), "0", "2"))
+                        if (!aktarim.FiyatVarmi(modelNo, "0", "2"))
                         {
-                            aktarim.FiyatKaydet(modelNo.ToString(), "2", "0", double.Parse(IlkTaksitliFiyat.ToString().Replace(",", "."), CultureInfo.InvariantCulture));
+                            aktarim.FiyatKaydet(modelNo, "2", "0", double.Parse(IlkTaksitliFiyat.ToString().Replace(",", "."), CultureInfo.InvariantCulture));
                         }
                         else
                         {
-                            aktarim.FiyatGuncelle(modelNo.ToString(), "2", double.Parse(IlkTaksitliFiyat.ToString().Replace(",", "."), CultureInfo.InvariantCulture));
+                            aktarim.FiyatGuncelle(modelNo, "2", double.Parse(IlkTaksitliFiyat.ToString().Replace(",", "."), CultureInfo.InvariantCulture));
                         }
 
                         //Eğer sipariş satırı varsa miktar artırma işlemi....
-                        string stokSatiriVarmi = aktarim.siparisSatiriVarmi(so_Tipi.ToString(), orderId.ToString(), modelNo.ToString());
+                        string stokSatiriVarmi = aktarim.siparisSatiriVarmi(so_Tipi, orderId.ToString(), modelNo);
                         // An empty result means this order has no line for the model yet;
                         // otherwise it holds the line's id.
                         if (stokSatiriVarmi.Equals(""))
@@ -176,7 +173,7 @@ namespace MikroExcelAktarim
                             // IrsKod must parse as an integer and the date with the current
                             // culture; otherwise this throws and the remaining rows are not
                             // processed.
-                            aktarim.SiparisKaydet(so_Tipi.ToString(), int.Parse(orderId.ToString()), "S01", DateTime.Parse(so_Tarih.ToString()), modelNo.ToString(), double.Parse(satilanAdet.ToString()), 0, int.Parse(so_DepoNo.ToString()), "", 0, 0);
+                            aktarim.SiparisKaydet(so_Tipi, int.Parse(orderId.ToString()), "S01", DateTime.Parse(so_Tarih), modelNo, double.Parse(satilanAdet.ToString()), 0, int.Parse(so_DepoNo), "", 0, 0);
                         }
                         else
                         {
@@ -194,10 +191,7 @@ namespace MikroExcelAktarim
                     }
 
                 }
-                say++;
-
             }
-            say = 0;
             lblMesaj.Text = "Sipariş Aktarımı tamamlanmıştır.";
         }
 
