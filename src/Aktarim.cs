@@ -193,10 +193,7 @@ namespace MikroExcelAktarim
                     // tax: sip_vergi = miktar × birimFiyat × oran / 100. For example, 4 × 12.5 ×
                     // 18 / 100 = 9. If the percentage lookup fails, the rate is 0 and so is the
                     // tax.
-                    double vergiPntr = stokVergiPntr(stokKodu);
-                    // vergiPntr holds a whole number, and a whole-number double prints without
-                    // decimals (3.0 gives "3"). The text therefore compares cleanly with VERGIPNTR
-                    // on the server.
+                    int vergiPntr = stokVergiPntr(stokKodu);
                     double vergiOrani = kdvOraniOku(vergiPntr.ToString());
                     // The column keeps the pointer, not the percentage.
                     dr1["sip_vergi_pntr"] = vergiPntr;
@@ -258,12 +255,11 @@ namespace MikroExcelAktarim
                     dr1["sip_planlananmiktar"] = 0;
                     dr1["sip_teklif_uid"] = "00000000-0000-0000-0000-000000000000";
                     dr1["sip_parti_kodu"] = "";
-                    dr1["sip_lot_no"] = 0; ;
+                    dr1["sip_lot_no"] = 0;
 
                     dr1["sip_projekodu"] = "";
                     dr1["sip_paket_kod"] = "";
                     dr1["sip_kapatmanedenkod"] = "";
-                    dr1["sip_projekodu"] = "";
 
                     dr1["sip_birim_pntr"] = 1;
                     dr1["sip_gecerlilik_tarihi"] = "1899-12-30 00:00:00.000";
@@ -279,11 +275,10 @@ namespace MikroExcelAktarim
                     // Sends the single added row as an INSERT.
                     da.Update(ds, "SIPARISLER");
 
-                    String tmpSip_Uid = sip_Uid;
                     con.Close();
 
 
-                    sonuc[0] = tmpSip_Uid;
+                    sonuc[0] = sip_Uid;
                     sonuc[1] = satirNoTutucu.ToString();
                 }
                 catch (SqlException ex)
@@ -291,7 +286,7 @@ namespace MikroExcelAktarim
                     sonuc[0] = "-1";
                     sonuc[1] = "-1";
                     con.Close();
-                    MessageBox.Show(ex.Message.ToString());
+                    MessageBox.Show(ex.Message);
                 }
             }
 
@@ -1221,7 +1216,6 @@ UNION
                     con.Open();
                     SqlCommand cmd = new SqlCommand(sorgu, con);
                     cmd.CommandTimeout = 7200;
-                    cmd.Parameters.AddWithValue("@bar_DBCno", 0);
                     cmd.Parameters.AddWithValue("@sfiyat_DBCno", 0);
                     cmd.Parameters.AddWithValue("@sfiyat_SpecRECno", 0);
                     cmd.Parameters.AddWithValue("@sfiyat_iptal", 0);
